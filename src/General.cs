@@ -52,7 +52,7 @@ public class General : MonoBehaviour
     // Use this for initialization
     void Awake()
     {
-        savePath = Application.persistentDataPath + "savesG12321.dat";
+        savePath = Application.persistentDataPath + "/savesG12321.dat";
 
         #region Save
         print("Hello");
