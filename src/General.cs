@@ -91,9 +91,9 @@ public class General : MonoBehaviour
             Debug.Log("TOTAL HOURS" + ts.TotalHours);
             Debug.Log("LAST IN GAME" + save.lastTimeInGame.ToString());
 
-            // A return 24 to under 47 hours after the last launch continues the streak, and more
-            // than 48 resets to day 1. Under 24 hours, or 47 to 48 inclusive, gives nothing.
-            if ((ts.TotalHours >= 24) && (ts.TotalHours < 47))
+            // A return 24 to under 48 hours after the last launch continues the streak, and more
+            // than 48 resets to day 1. Under 24 hours, or exactly 48, gives nothing.
+            if ((ts.TotalHours >= 24) && (ts.TotalHours < 48))
             {
                 needGift = 1;
                 SetdDailyNotif();
@@ -265,15 +265,15 @@ public class General : MonoBehaviour
             }
 
 
-            if (save.clickNeed <= 0)
-            {
-                WinFunction();
-            }
             print(golemState);
             if (golemState != save.golemState)
             {
                 golemSprite.GetComponent<GolemScr>().SetState(golemState);
                 save.golemState = golemState;
+            }
+            if (save.clickNeed <= 0)
+            {
+                WinFunction();
             }
 
             // With mouse z at 0 the point lies on the camera plane; z + 1 moves the particles in

@@ -40,7 +40,7 @@ namespace FyberPlugin
 
         public void Start()
         {
-            Debug.Log("Fyber " + AdFormat + " shown");
+            Debug.Log(AdFormat == AdFormat.OFFER_WALL ? "Fyber offer wall opened" : "Fyber video shown");
             Engine.Later(() => FyberCallback.AdFinished?.Invoke(new AdResult { AdFormat = AdFormat, Message = "CLOSE_FINISHED" }));
         }
     }

@@ -59,7 +59,7 @@ namespace GoogleMobileAds.Api
         public void Show()
         {
             loaded = false;
-            Debug.Log("AdMob rewarded video shown");
+            Debug.Log("AdMob video shown");
             Engine.Later(() =>
             {
                 OnAdRewarded?.Invoke(this, new Reward());

@@ -139,7 +139,6 @@ namespace UnityEngine
             objects.Clear(); assets.Clear(); keys.Clear(); clicks.Clear(); later.Clear();
             Time.time = Time.deltaTime = 0;
             Input.mousePosition = default;
-            Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
             foreach (var type in typeof(Engine).Assembly.GetTypes().Where(t => t.Namespace == null || !t.Namespace.StartsWith("UnityEngine")))
                 foreach (var f in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
                     if (!f.IsLiteral && !f.IsInitOnly) f.SetValue(null, null);
@@ -190,7 +189,7 @@ namespace UnityEngine
         static List<Component> Live() => objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components).ToList();
 
         static void Call(Component c, string method, params object[] args) =>
-            c.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)?.Invoke(c, args);
+            c.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)?.Invoke(c, BindingFlags.DoNotWrapExceptions, null, args, null);
 
         /// <summary>Awake (once) and OnEnable for a shown object's scripts.</summary>
         internal static void Wake(GameObject o)
@@ -243,7 +242,8 @@ namespace UnityEngine
     public static class Application
     {
         public static string persistentDataPath = ".";
-        public static NetworkReachability internetReachability;
+        /// <summary>The device's network, which the host sets.</summary>
+        public static NetworkReachability internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
     }
 
     public static class SystemInfo
