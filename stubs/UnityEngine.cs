@@ -82,7 +82,6 @@ namespace UnityEngine
         internal List<IEnumerator> routines = new List<IEnumerator>();
 
         public Transform transform => gameObject.transform;
-        public string tag => gameObject.tag;
         public T GetComponent<T>() => gameObject.GetComponent<T>();
 
         internal Component Copy()
