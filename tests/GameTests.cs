@@ -53,9 +53,9 @@ public class TapTests
         Do("tap");
         Assert.Equal("999999", HP);
         Assert.True(Game.ProgressBar.GetComponent<Scrollbar>().value > 0);
-        Assert.NotNull(Find("NumbOne(Clone)"));
-        Assert.NotNull(Find("Stones(Clone)"));
-        Assert.NotNull(Find("breakPr(Clone)"));
+        Assert.NotNull(GameObject.Find("NumbOne(Clone)"));
+        Assert.NotNull(GameObject.Find("Stones(Clone)"));
+        Assert.NotNull(GameObject.Find("breakPr(Clone)"));
         Assert.Equal("click", Get<AudioSource>().lastPlayed.name);
     }
 
@@ -97,8 +97,8 @@ public class WinTests
         Do("tap");
         Assert.Equal(1000000, Game.save.clickNeed, 0);
         Assert.Equal(1, Game.save.golemState);
-        Assert.NotNull(Find("Flare(Clone)"));
-        Assert.True(Find("Canvas").GetComponent<Animator>().GetBool("HideUI"));
+        Assert.NotNull(GameObject.Find("Flare(Clone)"));
+        Assert.True(GameObject.Find("Canvas").GetComponent<Animator>().GetBool("HideUI"));
         Assert.True(Shown("WinAlert"));
         Do("tap");
         Assert.Equal(1000000, Game.save.clickNeed, 0);
@@ -249,7 +249,7 @@ public class AdTests
         Assert.Equal(3, Game.clickCoof);
         Do("tap");
         Assert.Equal("999996", HP);
-        Assert.NotNull(Find("NumbThree(Clone)"));
+        Assert.NotNull(GameObject.Find("NumbThree(Clone)"));
 
         Returning(save => save.lastBoost = DateTime.Now.AddMinutes(-4));
         Assert.Equal(3, Game.clickCoof);
@@ -407,15 +407,15 @@ public class ControlTests
     public void EffectsRiseAndDieAndTheBackgroundFills()
     {
         Returning();
-        Assert.Equal(new Vector3(0.5625f, 0.5f, 0), Find("Background").transform.localScale);
+        Assert.Equal(new Vector3(0.5625f, 0.5f, 0), GameObject.Find("Background").transform.localScale);
         Do("tap");
-        GameObject number = Find("NumbOne(Clone)");
+        GameObject number = GameObject.Find("NumbOne(Clone)");
         float y = number.transform.position.y;
         Do("wait 0.2");
         Assert.True(number.transform.position.y > y);
         Do("wait 1.5");
-        Assert.Null(Find("Stones(Clone)"));
+        Assert.Null(GameObject.Find("Stones(Clone)"));
         Do("wait 3");
-        Assert.Null(Find("NumbOne(Clone)"));
+        Assert.Null(GameObject.Find("NumbOne(Clone)"));
     }
 }

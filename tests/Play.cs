@@ -64,5 +64,4 @@ static class Play
 
     public static T Get<T>() => Scene.MainCamera.GetComponent<T>();
     public static bool Shown(string popup) => Scene.Popups.First(p => p.name == popup).activeSelf;
-    public static GameObject Find(string name) => GameObject.Find(name);
 }
