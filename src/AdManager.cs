@@ -461,7 +461,7 @@ public class AdManager : MonoBehaviour
     {
         Debug.Log("**Responce fyber***");
         // Only a positive delta shows the alert.
-        if (int.Parse(response.DeltaOfCoins.ToString()) > 0)
+        if (response.DeltaOfCoins > 0)
         {
             AppMetrica.Instance.ReportEvent("fyber_offers_completed");
             GetComponent<UIManager>().ShowCongrAlert(response.DeltaOfCoins.ToString());

@@ -38,7 +38,7 @@ public class General : MonoBehaviour
         {995000, 985000,  850000, 725000,   600000,   550000, 400000, 275000, 100000},
         {1351000,   1200001,    1050001,    900001,     750001,     600001,     450001,     300001,     150001},
         {1800000,   1600001,    1400001,    1200001,    1000001,    800001,     600001,     400001,     200001},
-        {2250001,   2000001,    1750001,    1500001,    1250001,    1000001,    750001,     500001,     25001 }
+        {2250001,   2000001,    1750001,    1500001,    1250001,    1000001,    750001,     500001,     250001 }
     };
 
 
@@ -106,7 +106,8 @@ public class General : MonoBehaviour
 
             if (needGift == 1)
             {
-                save.DayCounter++;
+                // After day 14 the streak starts over at day 1.
+                save.DayCounter = save.DayCounter % 14 + 1;
                 GetComponent<DailyReward_Src>().ShowDailyReward(save.DayCounter);
             }
             else if (needGift > 1)
@@ -316,8 +317,14 @@ public class General : MonoBehaviour
             // SerializationException.
             bf.Binder = new SaveBinder();
             FileStream file = File.Open(savePath, FileMode.Open);
-            save = (DataSaves)bf.Deserialize(file);
-            file.Close();
+            try
+            {
+                save = (DataSaves)bf.Deserialize(file);
+            }
+            finally
+            {
+                file.Close();
+            }
         }
     }
 

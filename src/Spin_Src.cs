@@ -128,9 +128,10 @@ public class Spin_Src : MonoBehaviour
             {
                 // Uses the interval from the most recent UpdateTimer. An interval of 0:20:15 reads
                 // as 2:39:45.
-                string seconds = (60 - interval.Seconds).ToString("00");
-                string minutes = (59 - interval.Minutes).ToString("00");
-                string hours = (2 - interval.Hours).ToString();
+                TimeSpan left = new TimeSpan(3, 0, 0) - new TimeSpan(interval.Hours, interval.Minutes, interval.Seconds);
+                string seconds = left.Seconds.ToString("00");
+                string minutes = left.Minutes.ToString("00");
+                string hours = left.Hours.ToString();
                 string str = "New spins will be available in " + hours + ":" + minutes + ":" + seconds;
 
                 GetComponent<ToastManager>().ShowSpinToast(str);
@@ -179,9 +180,10 @@ public class Spin_Src : MonoBehaviour
 
         // Remaining time in a 3-hour window. The "00" format gives two characters, which the
         // single-digit fields below rely on.
-        string seconds = (60 - interval.Seconds).ToString("00");
-        string minutes = (59 - interval.Minutes).ToString("00");
-        string hours = (2 - interval.Hours).ToString();
+        TimeSpan left = new TimeSpan(3, 0, 0) - new TimeSpan(interval.Hours, interval.Minutes, interval.Seconds);
+        string seconds = left.Seconds.ToString("00");
+        string minutes = left.Minutes.ToString("00");
+        string hours = left.Hours.ToString();
         TimerHours.GetComponent<Text>().text = hours;
         TimerMinutes1.GetComponent<Text>().text = minutes[0].ToString();
         TimerMinutes2.GetComponent<Text>().text = minutes[1].ToString();

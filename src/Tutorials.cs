@@ -11,6 +11,7 @@ public class Tutorials : MonoBehaviour
     public GameObject[] elementsText;
     public GameObject[] elementsSprite;
     public Color blackoutCOlor;
+    Color text1Color;
 
     bool firtsStart;
 
@@ -47,6 +48,7 @@ public class Tutorials : MonoBehaviour
             g.GetComponent<Image>().color = blackoutCOlor;
         }
 
+        text1Color = elementsText[1].GetComponent<Text>().color;
         foreach (GameObject g in elementsText) 
         {
             Text text = g.GetComponent<Text>();
@@ -153,8 +155,10 @@ public class Tutorials : MonoBehaviour
             g.GetComponent<SpriteRenderer>().color = Color.white;
         }
 
-        // Texts get fixed colors back, because the multiplied colors cannot be undone.
+        // Texts get fixed colors back, because the multiplied colors cannot be undone. Text 1 gets
+        // the color it had before ShowZeroTut.
         elementsText[0].GetComponent<Text>().color = new Color32(255, 196, 118, 255);
+        elementsText[1].GetComponent<Text>().color = text1Color;
         elementsText[2].GetComponent<Text>().color = new Color32(19, 211, 227, 255);
         elementsText[3].GetComponent<Text>().color = new Color32(19, 211, 227, 255);
         elementsText[4].GetComponent<Text>().color = new Color32(19, 211, 227, 255);

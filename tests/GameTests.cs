@@ -108,12 +108,13 @@ public class WinTests
 public class DailyRewardTests
 {
     [Theory]
-    [InlineData(47.5, 3, 600)]
-    [InlineData(50, 1, 500)]
-    [InlineData(10, 2, 0)]
-    public void LaunchContinuesResetsOrWaits(double hoursAway, int day, int reward)
+    [InlineData(2, 47.5, 3, 600)]
+    [InlineData(14, 30, 1, 500)]
+    [InlineData(2, 50, 1, 500)]
+    [InlineData(2, 10, 2, 0)]
+    public void LaunchContinuesResetsOrWaits(int lastDay, double hoursAway, int day, int reward)
     {
-        Returning(save => { save.DayCounter = 2; save.lastTimeInGame = DateTime.Now.AddHours(-hoursAway); });
+        Returning(save => { save.DayCounter = lastDay; save.lastTimeInGame = DateTime.Now.AddHours(-hoursAway); });
         Assert.Equal(day, Game.save.DayCounter);
         Assert.Equal(reward > 0, Shown("DailyAlert"));
         Assert.Equal(1000000 - reward, Game.save.clickNeed, 0);
@@ -182,7 +183,7 @@ public class SpinTests
         Assert.True(Shown("Timer"));
         Do("press Spin_Src.StartSpin");
         Assert.True(Shown("spinToast"));
-        Assert.StartsWith("New spins will be available in 1:5", Get<ToastManager>().spinToast.transform.GetChild(0).GetComponent<Text>().text);
+        Assert.Equal("New spins will be available in 2:00:00", Get<ToastManager>().spinToast.transform.GetChild(0).GetComponent<Text>().text);
 
         Returning(save => { save.spinAv = 0; save.lastSpin = DateTime.Now.AddHours(-4); });
         Assert.Equal("FREE TRIES: 3", Get<Spin_Src>().tryes.GetComponent<Text>().text);
@@ -389,6 +390,7 @@ public class ControlTests
         Do("press Tutorials.StartGame", "tap");
         Assert.False(Shown("FifthTut"));
         Assert.Equal(Color.white, Tint(4));
+        Assert.Equal(Color.white, tutorials.elementsText[1].GetComponent<Text>().color);
         Assert.False(Game.save.firstStart);
         Assert.Equal("999999", HP);
     }
