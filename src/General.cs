@@ -335,13 +335,13 @@ public class General : MonoBehaviour
 
     public void WinFunction()
     {
-        UnityEngine.MonoBehaviour.print("Win");
+        print("Win");
         win = true;
         // Refills the counter to the starting total of the current GameState.
         save.clickNeed = 1000000 + (save.GameState - 1) * 500000;
         save.golemState = 1;
 
-        GameObject myState = (GameObject)Instantiate(Resources.Load("prefabs/Flare"));
+        Instantiate(Resources.Load("prefabs/Flare"));
 
         GameObject.Find("Canvas").GetComponent<Animator>().SetBool("HideUI", true);
         GetComponent<WinScr>().ShowAlert();
