@@ -76,11 +76,11 @@ public class GolemScr : MonoBehaviour, IPointerClickHandler
             case 1:
                 // Paths are under a Resources folder and must match the asset names exactly,
                 // including the "rigt" spelling.
-                leftHand.sprite = (Sprite)Resources.Load("Golem/golem_hand_left", typeof(Sprite)); ;
-                leftLeg.sprite = (Sprite)Resources.Load("Golem/golem_leg_left", typeof(Sprite)); ;
-                rightLeg.sprite = (Sprite)Resources.Load("Golem/golem_leg_right", typeof(Sprite)); ;
-                rightHand.sprite = (Sprite)Resources.Load("Golem/golem_hand_rigt", typeof(Sprite)); ;
-                body.sprite = (Sprite)Resources.Load("Golem/golem_6", typeof(Sprite)); ;
+                leftHand.sprite = (Sprite)Resources.Load("Golem/golem_hand_left", typeof(Sprite));
+                leftLeg.sprite = (Sprite)Resources.Load("Golem/golem_leg_left", typeof(Sprite));
+                rightLeg.sprite = (Sprite)Resources.Load("Golem/golem_leg_right", typeof(Sprite));
+                rightHand.sprite = (Sprite)Resources.Load("Golem/golem_hand_rigt", typeof(Sprite));
+                body.sprite = (Sprite)Resources.Load("Golem/golem_6", typeof(Sprite));
                 break;
             // Stages 2 to 5 replace only the two hands.
             case 2:
