@@ -112,7 +112,7 @@ public class AdManager : MonoBehaviour
             AdOrientation = AdColony.AdOrientationType
             .AdColonyOrientationPortrait,
             UserId =
-            SystemInfo.deviceUniqueIdentifier.ToString()
+            SystemInfo.deviceUniqueIdentifier
         };
         zoneIdColony = new string[] { "YOUR_ADCOLONY_ZONE_ID" };
         AdColony.Ads.Configure("YOUR_ADCOLONY_APP_ID", app_options, zoneIdColony);
