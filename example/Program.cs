@@ -7,7 +7,7 @@ using UnityEngine.SceneManagement;
 
 Application.persistentDataPath = Directory.GetCurrentDirectory();
 SceneManager.LoadScene(Scene.Build);
-Engine.Step(0.1f);
+Engine.Step(Scene.Frame);
 Console.WriteLine("> " + Scene.Status());
 string line;
 while ((line = Console.ReadLine()) != null && line.Trim() != "quit")

@@ -10,7 +10,7 @@ using UnityEngine.UI;
 
 public static class Scene
 {
-    const float Frame = 0.1f;
+    public const float Frame = 0.1f;
 
     static readonly string[] golemSprites =
     {

@@ -47,8 +47,8 @@ static class Play
         Console.SetOut(log);
         SceneManager.LoadScene(Scene.Build);
         // The first frame starts the scripts; the SDKs answer in the second.
-        Engine.Step(0.1f);
-        Engine.Step(0.1f);
+        Engine.Step(Scene.Frame);
+        Engine.Step(Scene.Frame);
     }
 
     public static void Write(object save)
